@@ -170,7 +170,7 @@ public static class Program {
 			if (o.GetComponent<Image>() != null) {
 				line += " fill " + o.GetComponent<Image>().fillAmount.ToString("0.000", CultureInfo.InvariantCulture);
 			}
-			if (o.GetComponent<Rigidbody2D>() != null) {
+			if (o.GetComponent<Rigidbody2D>() != null || o.GetComponent<MoveBuilding>() != null) {
 				Vector3 screen = Camera.main.WorldToScreenPoint(o.transform.position);
 				line += " at " + Math.Round(screen.x) + " " + Math.Round(screen.y);
 			}

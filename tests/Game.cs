@@ -8,10 +8,11 @@ using Xunit;
 static class Game {
 	static StringWriter output;
 
-	public static void Start(params string[] args) {
+	public static string Start(params string[] args) {
 		output = new StringWriter();
 		Console.SetOut(output);
 		Program.Start(args);
+		return output.ToString();
 	}
 	public static string Run(params string[] commands) {
 		int from = output.GetStringBuilder().Length;

@@ -7,8 +7,8 @@ using static Game;
 public class StartAndMenuTests {
 	[Fact]
 	public void StartRequestsTheAdsThenLoadsTheMenuThreeSecondsLater() {
-		Start();
-		string requests = Run("wait 2.9");
+		string requests = Start();
+		Run("wait 2.9");
 		Assert.Contains("banner banner-unit requested", requests);
 		Assert.Contains("interstitial interstitial-unit requested", requests);
 		Assert.Equal(0, Host.scene);
@@ -22,13 +22,11 @@ public class StartAndMenuTests {
 	public void AdRequestsRegisterTheSimulatorAndInTestModeTheDevicesMd5() {
 		Environment.SetEnvironmentVariable("ANDROID_ID", "device-1");
 		try {
-			Start("--test-mode");
 			// The MD5 of "device-1" holds the byte 0x0A, which keeps its leading zero.
-			string requests = Run("wait 0.02");
+			string requests = Start("--test-mode");
 			Assert.Contains("banner banner-unit requested, test devices: SIMULATOR, D111F50A599B0A9FE3EF9E1C6B68EC88\n", requests);
 			Assert.Contains("interstitial interstitial-unit requested, test devices: SIMULATOR, D111F50A599B0A9FE3EF9E1C6B68EC88\n", requests);
-			Start();
-			Assert.Contains("banner banner-unit requested, test devices: SIMULATOR, \n", Run("wait 0.02"));
+			Assert.Contains("banner banner-unit requested, test devices: SIMULATOR, \n", Start());
 		} finally {
 			Environment.SetEnvironmentVariable("ANDROID_ID", null);
 		}

@@ -152,6 +152,8 @@ namespace UnityEngine
 			loading = null;
 			Time.levelStart = Time.now;
 			scenes[index]();
+			// The scene's behaviours start before it is first seen.
+			Active<MonoBehaviour>().ForEach(Begin);
 		}
 		public static void Frame() {
 			Time.deltaTime = 0.02f * Time.timeScale;
@@ -163,10 +165,7 @@ namespace UnityEngine
 				if (!behaviour.gameObject.activeSelf) {
 					continue;
 				}
-				if (!behaviour.started) {
-					behaviour.started = true;
-					behaviour.Call("Start");
-				}
+				Begin(behaviour);
 				behaviour.Call("Update");
 			}
 			foreach (MonoBehaviour behaviour in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList()) {
@@ -182,6 +181,12 @@ namespace UnityEngine
 			}
 			if (next != null) {
 				Load(next.Value);
+			}
+		}
+		static void Begin(MonoBehaviour behaviour) {
+			if (!behaviour.started) {
+				behaviour.started = true;
+				behaviour.Call("Start");
 			}
 		}
 		static List<T> Active<T>() {
