@@ -70,7 +70,7 @@ namespace UnityEngine
 	public class AndroidJavaObject {
 		readonly string className;
 
-		public AndroidJavaObject(string className, params object[] args) {
+		public AndroidJavaObject(string className) {
 			this.className = className;
 		}
 		public T GetStatic<T>(string fieldName) {
