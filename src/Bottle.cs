@@ -43,6 +43,7 @@ public class Bottle : MonoBehaviour {
 	public void creatbottle()
 	{
 		is_rotate = false;
+		GetComponent<Collider2D>().enabled=true;
 		if(gameObject.tag=="bottle")
 		{
 			anim.SetBool("break",false);
@@ -73,6 +74,8 @@ public class Bottle : MonoBehaviour {
 		// anim is only set for the "bottle" tag, and destroy is only called on objects with that
 		// tag.
 		anim.SetBool("break",true);
+		// A breaking bottle can no longer be hit, so it scores once.
+		GetComponent<Collider2D>().enabled=false;
 		Invoke("vanish",0.5f);
 
 	}

@@ -57,6 +57,9 @@ public class PracticeRoundTests {
 		GameObject bottle = Shoot("bottle").target;
 		Assert.True(bottle.GetComponent<Animator>().GetBool("break"));
 		Assert.Equal("1", Text("score"));
+		// A second tap on the breaking bottle spends a bullet and scores nothing.
+		Run("click BottleHandling shootPressed");
+		Assert.Equal("1", Text("score"));
 		Run("wait 0.46");
 		Assert.True(bottle.activeSelf);
 		Run("wait 0.04");
@@ -68,7 +71,6 @@ public class PracticeRoundTests {
 		Assert.False(Shoot("clock").target.activeSelf);
 		Run("wait 0.02");
 		Assert.Equal(((int)(65 - Time.timeSinceLevelLoad)).ToString(), Text("time"));
-		Miss();
 		Miss();
 		Miss();
 		string empty = Miss();

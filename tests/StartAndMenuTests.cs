@@ -26,10 +26,11 @@ public class StartAndMenuTests {
 			string requests = Start("--test-mode");
 			Assert.Contains("banner banner-unit requested, test devices: SIMULATOR, D111F50A599B0A9FE3EF9E1C6B68EC88\n", requests);
 			Assert.Contains("interstitial interstitial-unit requested, test devices: SIMULATOR, D111F50A599B0A9FE3EF9E1C6B68EC88\n", requests);
-			Assert.Contains("banner banner-unit requested, test devices: SIMULATOR, \n", Start());
 		} finally {
 			Environment.SetEnvironmentVariable("ANDROID_ID", null);
 		}
+		// Off a device, where the Android bridge throws, ads still load when test mode is off.
+		Assert.Contains("banner banner-unit requested, test devices: SIMULATOR, \n", Start());
 	}
 
 	[Fact]

@@ -51,6 +51,7 @@ namespace UnityEngine
 	/// <summary>A box around the object's position.</summary>
 	public class Collider2D : Component {
 		public Vector2 size = new Vector2(1, 1);
+		public bool enabled = true;
 	}
 
 	public struct RaycastHit2D {
@@ -62,11 +63,11 @@ namespace UnityEngine
 	}
 
 	public static class Physics2D {
-		// Finds the active collider under the origin point.
+		// Finds the active, enabled collider under the origin point.
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) {
 			foreach (GameObject o in Host.objects) {
 				Collider2D box = o.GetComponent<Collider2D>();
-				if (o.activeSelf && box != null && Math.Abs(origin.x - o.transform.position.x) <= box.size.x / 2 && Math.Abs(origin.y - o.transform.position.y) <= box.size.y / 2) {
+				if (o.activeSelf && box != null && box.enabled && Math.Abs(origin.x - o.transform.position.x) <= box.size.x / 2 && Math.Abs(origin.y - o.transform.position.y) <= box.size.y / 2) {
 					return new RaycastHit2D { collider = box };
 				}
 			}

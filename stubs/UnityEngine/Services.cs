@@ -70,7 +70,11 @@ namespace UnityEngine
 	public class AndroidJavaObject {
 		readonly string className;
 
+		// Off a device (no ANDROID_ID set) the bridge cannot reach Java and throws.
 		public AndroidJavaObject(string className) {
+			if (Environment.GetEnvironmentVariable("ANDROID_ID") == null) {
+				throw new Exception("Android Java bridge called off an Android device: " + className);
+			}
 			this.className = className;
 		}
 		public T GetStatic<T>(string fieldName) {
@@ -81,7 +85,7 @@ namespace UnityEngine
 		}
 		public T CallStatic<T>(string methodName, params object[] args) {
 			if (className == "android.provider.Settings$Secure" && methodName == "getString" && (string)args[1] == "android_id") {
-				return (T)(object)(Environment.GetEnvironmentVariable("ANDROID_ID") ?? "3f2a9c0d17b4e685");
+				return (T)(object)Environment.GetEnvironmentVariable("ANDROID_ID");
 			}
 			return default(T);
 		}
