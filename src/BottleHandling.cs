@@ -30,7 +30,7 @@ public class BottleHandling : MonoBehaviour {
 	int c_index = 0;
 	int score = 0;
 	public Text time;
-	int totat_time = 60;
+	int total_time = 60;
 	public Text score_text;
 	bool is_random = false;
 	bool is_pause = false;
@@ -57,7 +57,7 @@ public class BottleHandling : MonoBehaviour {
 	void Update(){
 		// Counts from scene load. Each clock hit adds 5, so the round lasts 60 seconds plus 5 per
 		// clock hit.
-		if (Time.timeSinceLevelLoad > totat_time) {
+		if (Time.timeSinceLevelLoad > total_time) {
 			if (isover) {
 				isover = false;
 				gameover ();
@@ -65,7 +65,7 @@ public class BottleHandling : MonoBehaviour {
 			}
 		} else {
 			// With a limit of 65 at 12.4 seconds, this shows 52.
-			time.text = "" + (int)(totat_time-Time.timeSinceLevelLoad);
+			time.text = "" + (int)(total_time-Time.timeSinceLevelLoad);
 		}
 	}
 	void shoot()
@@ -88,7 +88,7 @@ public class BottleHandling : MonoBehaviour {
 					hit_obj.collider.gameObject.SetActive (false);
 					score_text.text = "" + score;
 				} else if (hit_obj.collider.tag == "clock") {
-					totat_time += 5;
+					total_time += 5;
 					hit_obj.collider.gameObject.SetActive (false);
 				}
 			}

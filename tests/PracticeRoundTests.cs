@@ -22,7 +22,7 @@ public class PracticeRoundTests {
 	[Fact]
 	public void TimeTextShowsTheWholeSecondsLeft() {
 		Round();
-		typeof(BottleHandling).GetField("totat_time", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Object("BottleHandling").GetComponent<BottleHandling>(), 65);
+		typeof(BottleHandling).GetField("total_time", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Object("BottleHandling").GetComponent<BottleHandling>(), 65);
 		Until(12.4);
 		Assert.Equal("52", Text("time"));
 	}
