@@ -110,11 +110,10 @@ public class AdsManager : MonoBehaviour
 	}
 	private AdRequest createAdRequest()
 	{
-		string AndroidMd5ID = string.Empty;
-		AndroidMd5ID=test_mode?GetAndroidAdMobID ():string.Empty;
+		string AndroidMd5ID = test_mode?GetAndroidAdMobID ():string.Empty;
 		// The simulator is always registered as a test device. The hashed device id is registered
 		// only when test_mode is set.
-		return new AdRequest.Builder().AddTestDevice(AdRequest.TestDeviceSimulator).AddTestDevice(test_mode?AndroidMd5ID:string.Empty).Build();
+		return new AdRequest.Builder().AddTestDevice(AdRequest.TestDeviceSimulator).AddTestDevice(AndroidMd5ID).Build();
 	}
 	private string GetAndroidAdMobID()
 	{
